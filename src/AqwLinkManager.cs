@@ -16,6 +16,8 @@ public class AqwLinkManager : MonoBehaviour {
 	public InputField pwd;
 
 	public int CurrentStep = 1;
+
+	public string ServiceUrl = "https://www.game-service.example/webapi/";
 	
 	// Use this for initialization
 	void Start () {
@@ -101,7 +103,7 @@ public class AqwLinkManager : MonoBehaviour {
 		// With no multiplier receipt nothing is sent and the player is told to buy or restore the
 		// 3X multiplier.
 		if (!string.IsNullOrEmpty(reciept)){
-			string url		=	"https://www.game-service.example/webapi/LinkToAQW?passcode=YOUR_PASSCODE&jUser="+WWW.EscapeURL(aquser)+"&receiptData="+
+			string url		=	ServiceUrl+"LinkToAQW?passcode=YOUR_PASSCODE&jUser="+WWW.EscapeURL(aquser)+"&receiptData="+
 				WWW.EscapeURL(reciept)+"&isAndroid="+isandroid.ToString();
 			WWW www			=	new WWW(url);
 
