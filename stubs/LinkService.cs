@@ -28,13 +28,8 @@ public class LinkService {
 		while (true) {
 			HttpListenerContext context = await listener.GetContextAsync();
 			var query = context.Request.QueryString;
-			if (context.Request.Url.AbsolutePath.EndsWith("/LinkToAQW")) {
-				string message = Check(query["passcode"], query["jUser"], query["receiptData"]);
-				byte[] body = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { ResponseStatus = message == null ? 1 : 0, Message = message ?? "Linked" }));
-				context.Response.OutputStream.Write(body);
-			} else {
-				context.Response.StatusCode = 404;
-			}
+			string message = Check(query["passcode"], query["jUser"], query["receiptData"]);
+			context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { ResponseStatus = message == null ? 1 : 0, Message = message ?? "Linked" })));
 			context.Response.Close();
 		}
 	}

@@ -16,7 +16,7 @@ public static class Engine {
 	public static readonly List<(string key, string value)> Changes = new List<(string, string)>();
 	internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> Routines = new List<(MonoBehaviour, IEnumerator)>();
 
-	public static void Note(string who, string what, object value){
+	internal static void Note(string who, string what, object value){
 		Changes.Add((what == null ? who : who + " " + what, value is float f ? f.ToString("0.##") : $"{value}"));
 	}
 
