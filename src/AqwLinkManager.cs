@@ -103,9 +103,13 @@ public class AqwLinkManager : MonoBehaviour {
 		// With no multiplier receipt nothing is sent and the player is told to buy or restore the
 		// 3X multiplier.
 		if (!string.IsNullOrEmpty(reciept)){
-			string url		=	ServiceUrl+"LinkToAQW?passcode=YOUR_PASSCODE&jUser="+WWW.EscapeURL(aquser)+"&receiptData="+
-				WWW.EscapeURL(reciept)+"&isAndroid="+isandroid.ToString();
-			WWW www			=	new WWW(url);
+			// Posted as a form, so the password, passcode and receipt stay out of the URL.
+			WWWForm form	=	new WWWForm();
+			form.AddField("passcode", "YOUR_PASSCODE");
+			form.AddField("jUser", aquser);
+			form.AddField("receiptData", reciept);
+			form.AddField("isAndroid", isandroid.ToString());
+			using WWW www	=	new WWW(ServiceUrl+"LinkToAQW", form);
 
 			// Yields until the request finishes; step 3 stays shown while waiting.
 			yield return www;

@@ -1,15 +1,20 @@
-// Stand-in for the game's web service: answers LinkToAQW on 127.0.0.1 and remembers which receipts have linked
-// an account.
+// Stand-in for the game's web service: answers LinkToAQW (a posted form) on 127.0.0.1 and remembers which receipts
+// have linked an account.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 public class LinkService {
 	readonly HashSet<string> linked = new HashSet<string>();
 	readonly HttpListener listener = new HttpListener();
+	/// <summary>The address of the last request, for the tests.</summary>
+	public static Uri LastUrl;
 
 	/// <summary>Listens on a free loopback port; returns the address for AqwLinkManager.ServiceUrl.</summary>
 	public static string Start(){
@@ -27,8 +32,9 @@ public class LinkService {
 	async void Serve(){
 		while (true) {
 			HttpListenerContext context = await listener.GetContextAsync();
-			var query = context.Request.QueryString;
-			string message = Check(query["passcode"], query["jUser"], query["receiptData"]);
+			LastUrl = context.Request.Url;
+			var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+			string message = Check(form["passcode"], form["jUser"], form["receiptData"]);
 			context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new { ResponseStatus = message == null ? 1 : 0, Message = message ?? "Linked" })));
 			context.Response.Close();
 		}

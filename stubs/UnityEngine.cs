@@ -325,17 +325,18 @@ public class WaitForSeconds : CustomYieldInstruction {
 	public override bool keepWaiting => Time.time < until;
 }
 
-/// <summary>A real HTTP GET; each frame waits up to a tenth of a second of real time for it.</summary>
-public class WWW : CustomYieldInstruction {
+/// <summary>A real HTTP POST of a form; each frame waits up to a tenth of a second of real time for it.</summary>
+public class WWW : CustomYieldInstruction, IDisposable {
 	static readonly HttpClient http = new HttpClient();
 	readonly Task request;
+	HttpResponseMessage response;
 	public string text, error;
 
-	public WWW(string url) => request = Get(url);
+	public WWW(string url, WWWForm form) => request = Post(url, new FormUrlEncodedContent(form.fields));
 
-	async Task Get(string url){
+	async Task Post(string url, HttpContent form){
 		try {
-			HttpResponseMessage response = await http.GetAsync(url);
+			response = await http.PostAsync(url, form);
 			text = await response.Content.ReadAsStringAsync();
 			if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
 		} catch (Exception e) {
@@ -344,5 +345,11 @@ public class WWW : CustomYieldInstruction {
 	}
 
 	public override bool keepWaiting => !request.Wait(100);
-	public static string EscapeURL(string s) => Uri.EscapeDataString(s);
+	public void Dispose() => response?.Dispose();
+}
+
+/// <summary>Form fields for a POST.</summary>
+public class WWWForm {
+	internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+	public void AddField(string name, string value) => fields.Add(new KeyValuePair<string, string>(name, value));
 }

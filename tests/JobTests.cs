@@ -71,6 +71,7 @@ public class JobTests {
 	[Fact]
 	public void LinkIsSavedAndOpensOnStepFourInALaterRun(){
 		Assert.StartsWith("Success!", Link("bob", Guid.NewGuid().ToString()));
+		Assert.Equal("/webapi/LinkToAQW", LinkService.LastUrl.PathAndQuery);
 		Assert.True(Shown("ArmorOwned"));
 		Assert.False(Shown("TryAgain"));
 		Scene.Build(Service);
