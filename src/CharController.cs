@@ -21,22 +21,18 @@ public class CharController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Keeps X and Y unless the ray or gravity changes them.
+		// Keeps Y unless the ray or gravity changes it.
 		float NewY=transform.position.y;
-		float NewX=transform.position.x;
-		bool GotHit=false;
 		// Casts down 10 units from a point 0.2 right and 1 up, hitting only Platforms and Ground.
 		RaycastHit2D hit=Physics2D.Raycast(this.transform.position+new Vector3(.2f,1f,0),-Vector2.up, 10f,LayerMask.GetMask(new string[] { "Platforms", "Ground" }));
 
 		Debug.DrawLine (this.transform.position+new Vector3(.2f,1f,0), (this.transform.position+new Vector3(.2f,.2f,0))-new Vector3(0,10,0), Color.green, Time.deltaTime, false);
 		if (hit.collider != null) {
 			Grounded=true;
-			GotHit=true;
 			// Snaps the character to the surface hit; from 1 unit up, this reaches ground up to 9
 			// units below.
 			NewY=hit.point.y;
 			float dst=Mathf.Abs(transform.position.y-hit.point.y);
-			float CalcFloat=floatHeight-dst;
 			hitText.text="hit at: "+dst+"/ "+hit.collider.gameObject.name;
 		}
 		else{
