@@ -6,11 +6,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests {
+public class GameTests {
 	static readonly string Service = LinkService.Start();
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests(){
+	public GameTests(){
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		PurchaseManager.Instance.Receipt = string.Empty;
 		Console.SetOut(output);
