@@ -42,7 +42,7 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fades the playing background out on one source while the new one fades in on the other, then swaps them.
+	/// Swaps the two sources, then fades the new background in on one while the playing one fades out on the other.
 	/// </summary>
 	IEnumerator crossfade(int id, float time){
 		AudioSource from = Music;
